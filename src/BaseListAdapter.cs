@@ -6,6 +6,8 @@ using Android.Widget;
 using Android.Graphics;
 
 namespace LanvaNo {
+    public delegate void EndOfListEventHandler(object sender, EventArgs e);
+
     /// <summary>
     /// Base for single-level lists where each group has exactly one child holding its details; by
     /// default it has no groups.

@@ -9,6 +9,8 @@ using System.Data;
 using LanvaNo.Zaldevo;
 
 namespace LanvaNo {
+    public delegate void TicketHistoryButtonClickEventHandler(DokladInfoAdvanced ticket, int resId);
+
     public class ListAdapterHistory: BaseListAdapter {
         public List<DokladInfoAdvanced> Tickets { get; set; }
 

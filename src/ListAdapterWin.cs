@@ -9,6 +9,8 @@ using System.Data;
 using LanvaNo.Zaldevo;
 
 namespace LanvaNo {
+    public delegate void TicketWinButtonClickEventHandler(DokladInfoVyhraAdvanced ticket, int resId);
+
     public class ListAdapterWin : BaseListAdapter {
         public List<DokladInfoVyhraAdvanced> Tickets { get; set; }
 

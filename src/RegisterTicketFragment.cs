@@ -53,17 +53,17 @@ namespace LanvaNo
 					ShowDatePicker(_date.Text);
 			};
 			
-			// The same local variable is reused for the time field. Each lambda captures the
-			// variable, not the view, so by the time they run both pairs read the time field.
-			_date = v.FindViewById<TextView> (Resource.Id.edtTime);
-			_date.FocusChange += (object sender, View.FocusChangeEventArgs e) => {
+			// The time field has its own variable, since each lambda captures the variable, not
+			// the view.
+			TextView _time = v.FindViewById<TextView> (Resource.Id.edtTime);
+			_time.FocusChange += (object sender, View.FocusChangeEventArgs e) => {
 				if(e.HasFocus)
-					ShowTimePicker(_date.Text);
+					ShowTimePicker(_time.Text);
 			};
 			
-			_date.Touch += (object sender, View.TouchEventArgs e) => {
+			_time.Touch += (object sender, View.TouchEventArgs e) => {
 				if(e.Event.Action == MotionEventActions.Up)
-					ShowTimePicker(_date.Text);
+					ShowTimePicker(_time.Text);
 			};
 			return v;
 		}

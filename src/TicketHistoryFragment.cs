@@ -179,7 +179,7 @@ namespace LanvaNo
 		
 		void OnButtonClick (DokladInfoAdvanced ticket, int resId)
 		{
-			if(resId == Resource.Id.heart)
+			if(resId == Resource.Id.bt_Print)
 			{
 				MobilServiceWcf service = new MobilServiceWcf ();
 				service.TPS_DL_PoslatPotvrdzovaciMailPreStavkuCompleted += delegate(object sender, TPS_DL_PoslatPotvrdzovaciMailPreStavkuCompletedEventArgs e) {
@@ -198,7 +198,7 @@ namespace LanvaNo
 				ShowProgress = true;
 				service.TPS_DL_PoslatPotvrdzovaciMailPreStavkuAsync(Storage.UserName, Storage.UserPassword, ticket.IDStavky, Util.Version);
 			}
-			else if(resId == Resource.Id.wall)
+			else if(resId == Resource.Id.bt_Cancel)
 			{
 				AlertDialog.Builder dialog = new AlertDialog.Builder(Activity as Context);
 				dialog.SetTitle(Resource.String.storno_header);

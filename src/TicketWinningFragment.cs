@@ -142,7 +142,7 @@ namespace LanvaNo
         /// </summary>
         public void OnButtonClick(DokladInfoVyhraAdvanced ticket, int resourceId)
         {
-            if (resourceId == Resource.Id.button_winPay)
+            if (resourceId == Resource.Id.buttonWinCash)
             {
                 if (Activity == null)
                     return;
@@ -150,7 +150,7 @@ namespace LanvaNo
                 intent.PutExtra("TicketId", ticket.IDStavky);
                 StartActivity(intent);
             }
-            if (resourceId == Resource.Id.button_winWhatsNext)
+            if (resourceId == Resource.Id.buttonWinDispatch)
             {
                 if (Activity == null)
                     return;
