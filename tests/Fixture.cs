@@ -58,12 +58,16 @@ namespace Tests
             return email;
         }
 
-        protected static string Receipt(string email, string dkp, int daysAgo, decimal amount = 10m)
+        static int receipts;
+
+        // A receipt bought daysAgo, at a minute of its own so that no two are the same receipt; its ticket id.
+        protected static string Receipt(string email, string dkp, int daysAgo)
         {
-            var answer = new MobilServiceWcf().TPS_DL_RegistrujDoklad2(email, Password, dkp, DateTime.Today.AddDays(-daysAgo).AddHours(10), true, amount, true);
+            DateTime bought = DateTime.Today.AddDays(-daysAgo).AddHours(8).AddMinutes(++receipts);
+            var answer = new MobilServiceWcf().TPS_DL_RegistrujDoklad2(email, Password, dkp, bought, true, 10m, true);
             Assert.True(answer.isSuccess, answer.Message);
             return new MobilServiceWcf().TPS_DL_HistorickyZoznamTicketov2(new HistorickyZoznamTicketovRequest { Email = email, Heslo = Password, Page = 1, PageSpecified = true, Count = 1000, CountSpecified = true })
-                .TicketList.First(t => t.DKP == dkp && t.Suma == amount).IDStavky;
+                .TicketList.First(t => t.DPredaj == bought).IDStavky;
         }
 
         // A fresh install logged in as the player: the main screen.

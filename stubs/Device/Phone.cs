@@ -26,7 +26,8 @@ public class Phone : MarshalByRefObject, IDisposable
 
     public string Run(string command)
     {
-        lock (Host.Events) Host.Events.Clear();
+        // Toasts stay on the screen through a `wait`, so what a command started shows with its answer.
+        if (command.Trim() != "wait") lock (Host.Events) Host.Events.Clear();
         Host.Invoke(() => Do(command.Trim()));
         Host.WaitIdle(command.Trim() == "wait");
         return Screen();

@@ -91,6 +91,7 @@ namespace MobilService
                     w.WriteStartElement("soap", "Fault", SoapNs);
                     w.WriteElementString("faultcode", e is Fault ? "soap:Client" : "soap:Server");
                     w.WriteElementString("faultstring", e.Message);
+                    w.WriteElementString("detail", ""); // a fault of the body, not of a header
                     w.WriteEndElement();
                 });
             }
