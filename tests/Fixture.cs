@@ -47,7 +47,7 @@ namespace Tests
             return Phone.Start();
         }
 
-        protected string Run(params string[] commands) => commands.Aggregate("", (screen, command) => { var r = Phone.Run(command); if (Environment.GetEnvironmentVariable("SCREENS") != null) Console.WriteLine("> " + command + "\n" + r); return r; });
+        protected string Run(params string[] commands) => commands.Aggregate("", (screen, command) => Phone.Run(command));
 
         protected void InPhone(CrossAppDomainDelegate action) => domain.DoCallBack(action);
 
