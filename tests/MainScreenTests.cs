@@ -42,8 +42,12 @@ namespace Tests
         [Fact]
         public void RegisterAReceiptChecksTheFormAndStoresTheDkp()
         {
-            LogIn(NewPlayer());
-            Assert.Contains("toast: Zadajte DKP.", Run("tap btnTicketRegister"));
+            string email = NewPlayer();
+            Receipt(email, "99999999999999999", 3);
+            LogIn(email);
+            // The first run fills nbl.db3 with the player's DKPs from the service.
+            Assert.Contains("suggestions: 99999999999999999", Run("tab 1", "tab 0", "type edtDKP 9999"));
+            Assert.Contains("toast: Zadajte DKP.", Run("type edtDKP", "tap btnTicketRegister"));
             Assert.Contains("toast: Zadajte dátum nákupu.", Run("type edtDKP 44444444444444444", "tap btnTicketRegister"));
             Assert.Contains("date picker: " + Date(2), Run("type edtDate " + Date(2), "back", "tap edtDate"));
             DateTime bought = DateTime.Today.AddDays(-2);
