@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using Xunit;
 
 namespace Tests
@@ -84,15 +83,15 @@ namespace Tests
             string email = NewPlayer();
             for (int i = 0; i < 12; i++)
                 Receipt(email, "5555555555555555" + (i % 10), 1);
-            string screen = LogIn(email);
-            screen = Run("tab 2", "wait", "wait");
+            LogIn(email);
+            string screen = Run("tab 2", "wait");
             Assert.Contains("group 11", screen);
             Assert.DoesNotContain("group 12", screen);
             screen = Run("expand 0", "tap bt_Print", "wait");
             Assert.Contains("toast: Potvrdenie stávky bolo odoslané na " + email + ".", screen);
             Assert.Contains("To: " + email, Outbox);
             Assert.Contains("dialog: Storno | Naozaj stornovať stávku? [Áno] [Zrušiť]", Run("tap bt_Cancel"));
-            screen = Run("dialog positive", "wait", "wait");
+            screen = Run("dialog positive", "wait");
             Assert.Contains("je stornovaná.", screen);
             Assert.Contains("group 10", screen);
             Assert.DoesNotContain("group 11", screen);
@@ -110,12 +109,11 @@ namespace Tests
             string email = NewPlayer();
             string money = Receipt(email, "22222222222222222", 5);
             Receipt(email, "33333333333333333", 5);
-            string screen = LogIn(email);
-            screen = Run("tab 3", "wait");
-            Assert.Contains("group 1", screen);
-            screen = Run("expand 0", "expand 1");
+            LogIn(email);
+            Assert.Contains("group 1", Run("tab 3", "wait"));
+            Run("expand 0", "expand 1");
             Assert.Contains("dialog: Čo ďalej | Výhru vám pošleme poštou. [OK]", Run("tap buttonWinDispatch"));
-            screen = Run("dialog positive", "tap buttonWinCash");
+            string screen = Run("dialog positive", "tap buttonWinCash");
             Assert.StartsWith("[PayWinActivity]", screen);
             Assert.Contains("tvPayWinTicketId TextView \"" + money + "\"", screen);
         }
@@ -124,7 +122,8 @@ namespace Tests
         public void ASingleWinOpensByItselfAndNoWinShowsTheNotice()
         {
             string email = NewPlayer();
-            Assert.Contains("textView_win_empty TextView \"Žiadne výhry\"", (LogIn(email) + Run("tab 3", "wait")).Split(new[] { "> " }, 0).Last());
+            LogIn(email);
+            Assert.Contains("textView_win_empty TextView \"Žiadne výhry\"", Run("tab 3", "wait"));
             Receipt(email, "11111111111111111", 12);
             string screen = Run("tab 0", "tab 3", "wait");
             Assert.Contains("child 0", screen);
