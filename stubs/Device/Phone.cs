@@ -27,9 +27,10 @@ public class Phone : MarshalByRefObject, IDisposable
     public string Run(string command)
     {
         // Toasts stay on the screen through a `wait`, so what a command started shows with its answer.
-        if (command.Trim() != "wait") lock (Host.Events) Host.Events.Clear();
-        Host.Invoke(() => Do(command.Trim()));
-        Host.WaitIdle(command.Trim() == "wait");
+        command = command.Trim();
+        if (command != "wait") lock (Host.Events) Host.Events.Clear();
+        Host.Invoke(() => Do(command));
+        Host.WaitIdle(command == "wait");
         return Screen();
     }
 
@@ -143,9 +144,9 @@ public class Phone : MarshalByRefObject, IDisposable
         if (v is TabHost th) sb.AppendLine(pad + Tabs(th.Specs.Count, th.Current));
         if (v is not ViewGroup g || v is TabWidget) return;
         var kids = g.Kids.ToArray();
+        var rows = (v as ExpandableListView)?.Rows;
         for (int i = 0; i < kids.Length; i++)
         {
-            var rows = (v as ExpandableListView)?.Rows;
             if (rows != null && i < rows.Count) sb.AppendLine(pad + rows[i]);
             Print(sb, kids[i], rows != null ? depth + 1 : depth, focus);
         }
