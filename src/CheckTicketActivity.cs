@@ -74,6 +74,10 @@ namespace LanvaNo {
             // retrying.
             FindViewById<TextView>(Resource.Id.editDoklad).Text = string.Empty;
 
+            // A screen closed while the check ran has no window left to show the result on.
+            if (IsFinishing)
+                return;
+
             AlertDialog.Builder messageDialog = new AlertDialog.Builder(this);
             messageDialog.SetTitle(Resource.String.titleResult);
             messageDialog.SetMessage(e.Result.Message);

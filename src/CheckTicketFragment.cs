@@ -57,11 +57,13 @@ namespace LanvaNo {
         }
 
         /// <summary>
-        /// Can run after the fragment is detached; the view is checked below, but the dialog still
-        /// needs an attached Activity.
+        /// Can run after the fragment is detached; without an attached Activity there is nothing to
+        /// show the answer on, and the view is checked below.
         /// </summary>
         private void CheckTicketCompleted(object sender, TPS_DL_OverTiketCompletedEventArgs e) {
             ShowProgress = false;
+            if (this.Activity == null)
+                return;
 
             try {
                 string temp = e.Result.isSuccess.ToString(); // Test na existenciu výsledku

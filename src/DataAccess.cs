@@ -49,11 +49,15 @@ namespace LanvaNo {
                 // the database and rereads all rows first, so a list of n tickets costs n full
                 // reads.
                 service.TPS_DL_HistorickyZoznamTicketov2Completed += (object sender, TPS_DL_HistorickyZoznamTicketov2CompletedEventArgs args) => {
+                    // A failed download removes the file again, so the next call starts over.
+                    if (args.Error != null) {
+                        File.Delete(dpPath);
+                        return;
+                    }
                     foreach (DokladInfoAdvanced d in args.Result.TicketList)
                         InsertDKP(d.DKP);
                 };
-                // Only the first page of up to 100 tickets is requested; the handler reads
-                // args.Result without checking for an error.
+                // Only the first page of up to 100 tickets is requested.
                 service.TPS_DL_HistorickyZoznamTicketov2Async(new HistorickyZoznamTicketovRequest() {
                     Email = Storage.UserName,
                     Heslo = Storage.UserPassword,
@@ -77,9 +81,9 @@ namespace LanvaNo {
             }
             using (var c = connection.CreateCommand()) {
                 c.CommandText = "SELECT [DKP] from [Items]";
-                var r = c.ExecuteReader();
-                while (r.Read())
-                    result.Add(r["DKP"].ToString());
+                using (var r = c.ExecuteReader())
+                    while (r.Read())
+                        result.Add(r["DKP"].ToString());
             }
             // Closes the shared static connection, so each later call opens a new one.
             connection.Close();

@@ -35,6 +35,10 @@ namespace LanvaNo {
             ShowProgress = false;
             // View is null once the fragment's view is gone, so the result is dropped then.
             if (View != null) {
+                if (e.Error != null) {
+                    Toast.MakeText(Activity, Resources.GetString(Resource.String.web_services_error), ToastLength.Long).Show();
+                    return;
+                }
                 // Amounts show with two decimals and a trailing euro sign, for example 1234.5
                 // becomes "1234.50 €"; the exact text depends on the device culture.
                 View.FindViewById<TextView>(Resource.Id.JackpotActual).Text = string.Format("{0} €", e.Result.ActualJackpot.DrawValue.ToString("0.00"));

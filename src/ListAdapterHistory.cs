@@ -110,10 +110,13 @@ namespace LanvaNo {
 
             convertView.FindViewById<TextView>(Resource.Id.editDeadlineTitle).Text = ticket.LabelText;
 
-            // With no second-chance draw the title is blanked; the title colour is still set
-            // below.
+            // With no second-chance draw the title is blanked, and a recycled row gets it back; the
+            // title colour is still set below.
             if (!ticket.DZrebovania2Sanca.HasValue) {
                 convertView.FindViewById<TextView>(Resource.Id.editDeadline2Title).Text = string.Empty;
+            }
+            else {
+                convertView.FindViewById<TextView>(Resource.Id.editDeadline2Title).Text = this._context.Resources.GetString(Resource.String.lblSecondChance);
             }
 
             convertView.FindViewById<TextView>(Resource.Id.editDeadline).Text = ticket.DZrebovania.HasValue? ticket.DZrebovania.Value.ToString("dd.MM.yyyy") : string.Empty;

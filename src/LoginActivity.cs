@@ -107,6 +107,9 @@ namespace LanvaNo
 
                     if (e.Result.MessageResult.Type == MsgType.UpdateNeeded)
                     {
+                        // A screen closed while the login ran has no window left to show the dialog on.
+                        if (IsFinishing)
+                            return;
                         AlertDialog.Builder builder = new AlertDialog.Builder(this);
                         builder.SetTitle(title);
                         builder.SetMessage(message);
@@ -126,7 +129,7 @@ namespace LanvaNo
                     Storage.UserName = email;
                     Storage.UserPassword = psw;
 
-                    if (showMessage && !String.IsNullOrEmpty(title)) 
+                    if (showMessage && !String.IsNullOrEmpty(message)) 
                     {                                              
                         Toast.MakeText(this, message, ToastLength.Long).Show();
                     }

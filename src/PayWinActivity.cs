@@ -96,6 +96,9 @@ namespace LanvaNo
             }
             else
             {
+                // A screen closed while the request ran has no window left to show the answer on.
+                if (IsFinishing)
+                    return;
                 AlertDialog.Builder builder = new AlertDialog.Builder(this);
                 builder.SetTitle(Resource.String.PayWinTitle);
                 builder.SetMessage(e.Result.Message);

@@ -94,7 +94,7 @@ namespace LanvaNo
 			if(ShowProgress)
 				return;
 			// Defaults to the current time. TextToTime overwrites hour and minute only when the
-			// field parses.
+			// field holds a valid time.
 			int hour = DateTime.Now.Hour;
 			int min = DateTime.Now.Minute;
 			TextToTime(time, ref hour, ref min);
@@ -208,15 +208,14 @@ namespace LanvaNo
 				return;
 			}
 			
-			if(string.IsNullOrEmpty (edtDate.Text))
+			if(string.IsNullOrEmpty (edtDate.Text) || !DateTime.TryParseExact (edtDate.Text, "d.M.yyyy", CultureInfo.InvariantCulture, DateTimeStyles.None, out _))
 			{
 				Toast.MakeText(Activity as Context, Resource.String.empty_date_error, ToastLength.Long).Show();
 				edtDate.Focus(true);
 				return;
 			}
 			
-			// The time must parse as "H:m". Hour and minute ranges are not checked here, and an
-			// out-of-range value throws when the DateTime is built below.
+			// The time must parse as "H:m" with an hour of 0-23 and a minute of 0-59.
 			if(!TextToTime (edtTime.Text, ref time_hour, ref time_min))
 			{
 				Toast.MakeText(Activity as Context, Resource.String.empty_time_error, ToastLength.Long).Show();
@@ -238,7 +237,7 @@ namespace LanvaNo
 			ShowProgress = true;
 			
 			
-			// An unparseable date silently becomes today, because only emptiness is checked above.
+			// The date was checked above, so it is read as typed.
 			DateTime _answderD = TextToDate(edtDate.Text);
 			_answderD = new DateTime(_answderD.Year, _answderD.Month, _answderD.Day, time_hour, time_min, 0);
 			
@@ -322,7 +321,8 @@ namespace LanvaNo
 				int parsedHour, parsedMin;
 				// IndexOf returns -1 when there is no colon, so Substring throws and the catch
 				// returns false.
-				if(int.TryParse(_time.Substring(0, _time.IndexOf(':')), out parsedHour) && int.TryParse(_time.Substring(_time.IndexOf(':') + 1), out parsedMin))
+				if(int.TryParse(_time.Substring(0, _time.IndexOf(':')), out parsedHour) && int.TryParse(_time.Substring(_time.IndexOf(':') + 1), out parsedMin)
+				   && parsedHour >= 0 && parsedHour < 24 && parsedMin >= 0 && parsedMin < 60)
 				{
 					hour = parsedHour;
 					min = parsedMin;

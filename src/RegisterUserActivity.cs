@@ -118,6 +118,9 @@ namespace LanvaNo
 				Toast.MakeText(this, this.Resources.GetString(Resource.String.web_services_error), ToastLength.Long).Show();
 				return;
 			}
+			// A screen closed while the request ran has no window left to show the answer on.
+			if(IsFinishing)
+				return;
 			AlertDialog.Builder dialog = new AlertDialog.Builder(this);
 			dialog.SetTitle(Resource.String.registration_header);
 			dialog.SetMessage(e.Result.Message);

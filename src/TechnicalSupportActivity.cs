@@ -61,7 +61,7 @@ namespace LanvaNo
             ShowProgress = false;
             // A false result gets the same message as a network problem, and the screen closes
             // either way.
-            if (e.TPS_DL_SendEmailResult)
+            if (e.Error == null && e.TPS_DL_SendEmailResult)
                 Toast.MakeText(this, Resources.GetString(Resource.String.message_send), ToastLength.Long).Show();
             else
                 Toast.MakeText(this, Resources.GetString(Resource.String.internet_error), ToastLength.Long).Show();

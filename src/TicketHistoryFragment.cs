@@ -106,7 +106,9 @@ namespace LanvaNo
 			isLoading = true;
 			
 			MobilServiceWcf service = new MobilServiceWcf ();
-			service.TPS_DL_ZoznamTicketovCompleted += DataLoaded;
+			// A reply meant for an adapter that a reload has replaced meanwhile is dropped.
+			ListAdapterHistory requested = adapter;
+			service.TPS_DL_ZoznamTicketovCompleted += (s, e) => { if(requested == adapter) DataLoaded(s, e); };
 			service.TPS_DL_ZoznamTicketovAsync(new HistorickyZoznamTicketovRequest(){ Email = Storage.UserName, Heslo = Storage.UserPassword, Page = currentPage, PageSpecified = true, Count = ITEM_PER_PAGE, CountSpecified = true, Version = Util.Version},
 			                                                                         typ, true);
 		}
@@ -184,6 +186,8 @@ namespace LanvaNo
 				MobilServiceWcf service = new MobilServiceWcf ();
 				service.TPS_DL_PoslatPotvrdzovaciMailPreStavkuCompleted += delegate(object sender, TPS_DL_PoslatPotvrdzovaciMailPreStavkuCompletedEventArgs e) {
 					ShowProgress = false;
+					if(Activity == null)
+						return;
 					try
 					{
 						e.Result.isSuccess.ToString();
@@ -210,6 +214,8 @@ namespace LanvaNo
 					MobilServiceWcf service = new MobilServiceWcf ();
 					service.TPS_DL_StornoCompleted += delegate(object sender, TPS_DL_StornoCompletedEventArgs e) {
 						ShowProgress = false;
+						if(Activity == null)
+							return;
 						try
 						{
 							e.Result.isSuccess.ToString();
@@ -220,8 +226,9 @@ namespace LanvaNo
 							return;
 						}
 						// After a cancellation the list is rebuilt from page one so the ticket's
-						// new state appears.
-						ReloadData(View);
+						// new state appears; a view that is gone is rebuilt when it comes back.
+						if(View != null)
+							ReloadData(View);
 						Toast.MakeText(Activity as Context, e.Result.Message, ToastLength.Long).Show();
 					};
 					service.TPS_DL_StornoAsync(Storage.UserName, Storage.UserPassword, ticket.IDStavky, Util.Version);

@@ -64,7 +64,9 @@ namespace LanvaNo
 
             // A new service object per load, so handlers never pile up on a shared instance.
             var svc = new MobilServiceWcf();
-            svc.TPS_DL_ZoznamVyhernychTicketov2Completed += DataLoaded;
+            // A reply meant for an adapter that a reload has replaced meanwhile is dropped.
+            var requested = adapter;
+            svc.TPS_DL_ZoznamVyhernychTicketov2Completed += (s, e) => { if (requested == adapter) DataLoaded(s, e); };
             svc.TPS_DL_ZoznamVyhernychTicketov2Async(new ZoznamVyhernychTicketovRequest
             {
                 Email = Storage.UserName,
@@ -116,6 +118,11 @@ namespace LanvaNo
 
             if (View == null)
                 return;
+            if (e.Error != null)
+            {
+                Toast.MakeText(Activity, Resources.GetString(Resource.String.web_services_error), ToastLength.Long).Show();
+                return;
+            }
             
             // A null or zero-length list shows the empty notice and leaves the adapter untouched.
             if (e.Result.TicketList == null || e.Result.TicketList.Length < 1)

@@ -49,6 +49,20 @@ namespace Tests
 
         protected string Run(params string[] commands) => commands.Aggregate("", (screen, command) => Phone.Run(command));
 
+        // The service holds its answers back until the commands are done, as a slow network does.
+        protected string Slow(params string[] commands)
+        {
+            lock (Server)
+                return Run(commands);
+        }
+
+        protected string Offline(params string[] commands)
+        {
+            Server.Stop();
+            try { return Run(commands); }
+            finally { Server.Start(); }
+        }
+
         protected void InPhone(CrossAppDomainDelegate action) => domain.DoCallBack(action);
 
         protected static string NewPlayer()

@@ -63,6 +63,9 @@ namespace Tests
                     string screen = Run("tap btnLogin", "wait");
                     Assert.Contains("dialog: Aktualizácia | Nainštalujte si novú verziu aplikácie (najmenej A-3.0). [Zavrieť]", screen);
                     Assert.StartsWith("[LoginActivity]", Run("dialog positive"));
+                    lock (newer)
+                        Run("tap btnLogin", "back");
+                    Assert.DoesNotContain("dialog:", Run("wait"));
                 }
             }
             finally
@@ -121,7 +124,8 @@ namespace Tests
             Run("item mnuLoginAboutApp", "tap btnSupport");
             Assert.Contains("toast: Nesprávny e-mail.", Run("tap btnSend"));
             Assert.Contains("toast: Napíšte správu.", Run("type edit_email hrac@test.sk", "tap btnSend"));
-            string screen = Run("type edit_body Nejde mi skener.", "tap btnSend", "wait");
+            Assert.Contains("toast: Správu sa nepodarilo odoslať.", Offline("type edit_body Nejde mi skener.", "tap btnSend", "wait"));
+            string screen = Run("tap btnSupport", "type edit_email hrac@test.sk", "type edit_body Nejde mi skener.", "tap btnSend", "wait");
             Assert.Contains("toast: Správa odoslaná.", screen);
             Assert.StartsWith("[AboutAppActivity]", screen);
             Assert.Contains("Technická podpora: hrac@test.sk\n\nNejde mi skener.", Outbox);
@@ -146,6 +150,9 @@ namespace Tests
             Run("tap btnRegister", "type edtEmail " + email, "type edtPassword " + Password, "type edtPasswordAgain " + Password, "check check1", "check check2");
             Assert.Contains("dialog: Registrácia | E-mail " + email + " je už zaregistrovaný. [OK]", Run("tap btnRegister", "wait"));
             Assert.StartsWith("[RegisterUserActivity]", Run("dialog positive"));
+            // Closed before the answer came: the answer shows nowhere.
+            Slow("tap btnRegister", "back");
+            Assert.DoesNotContain("dialog:", Run("wait"));
         }
 
         [Fact]
@@ -160,6 +167,10 @@ namespace Tests
             Assert.Contains("dialog: Výsledok | Stávka " + id + " vyhrala: 50,00 €. [Zavrieť]", screen);
             Assert.Contains("editDoklad InputEditText\n", screen);
             Assert.Contains("Stávka 0000000000000 neexistuje.", Run("dialog positive", "type editDoklad 0000000000000", "tap btnCheckDoklad", "wait"));
+            Slow("dialog positive", "type editDoklad " + id, "tap btnCheckDoklad", "back");
+            screen = Run("wait");
+            Assert.StartsWith("[LoginActivity]", screen);
+            Assert.DoesNotContain("dialog:", screen);
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using Xunit;
 
 namespace Tests
@@ -46,11 +47,16 @@ namespace Tests
             LogIn(email);
             // The first run fills nbl.db3 with the player's DKPs from the service.
             Assert.Contains("suggestions: 99999999999999999", Run("tab 1", "tab 0", "type edtDKP 9999"));
+            // A first run without the service is done again at the next one.
+            File.Delete(Path.Combine(Home, "nbl.db3"));
+            Assert.DoesNotContain("error:", Offline("tab 1", "tab 0", "wait"));
+            Assert.Contains("suggestions: 99999999999999999", Run("tab 1", "tab 0", "wait", "tab 1", "tab 0", "type edtDKP 9999"));
             Assert.Contains("toast: Zadajte DKP.", Run("type edtDKP", "tap btnTicketRegister"));
             Assert.Contains("toast: Zadajte dátum nákupu.", Run("type edtDKP 44444444444444444", "tap btnTicketRegister"));
             Assert.Contains("date picker: " + Date(2), Run("type edtDate " + Date(2), "back", "tap edtDate"));
             DateTime bought = DateTime.Today.AddDays(-2);
             Assert.Contains("toast: Zadajte čas nákupu.", Run($"date {bought.Day} {bought.Month} {bought.Year}", "tap btnTicketRegister"));
+            Assert.Contains("toast: Zadajte čas nákupu.", Run("type edtTime 24:00", "back", "tap btnTicketRegister"));
             Assert.Contains("time picker: 9:05", Run("tap edtTime", "time 9 5", "tap edtTime"));
             Assert.Contains("toast: Zadajte sumu (max. 2 desatinné miesta).", Run("back", "type edtOdds 1.234", "tap btnTicketRegister"));
             string screen = Run("type edtOdds 12,5", "tap btnTicketRegister", "wait");
@@ -95,10 +101,16 @@ namespace Tests
             Assert.Contains("je stornovaná.", screen);
             Assert.Contains("group 10", screen);
             Assert.DoesNotContain("group 11", screen);
-            screen = Run("tap TypeSelected", "item tickets_history", "wait");
+            // Cancelled, and the tab left before the answer: the list comes back without the ticket.
+            Slow("expand 0", "tap bt_Cancel", "dialog positive", "tab 3");
+            Assert.DoesNotContain("error:", Run("wait"));
+            Assert.DoesNotContain("group 10", Run("tab 2", "wait"));
+            // A type chosen while another type's list is loading shows only its own tickets.
+            Slow("tap TypeSelected", "item tickets_active", "tap TypeSelected", "item tickets_history");
+            screen = Run("wait");
             Assert.Contains("TypeSelected TextView \"Moje stávky - Archív\"", screen);
-            Assert.Contains("group 0", screen);
-            Assert.DoesNotContain("group 1", screen);
+            Assert.Contains("group 1", screen);
+            Assert.DoesNotContain("group 2", screen);
             screen = Run("tap TypeSelected", "item tickets_noActive", "wait");
             Assert.Contains("noHistory TextView \"Žiadne stávky\"", screen);
         }
@@ -124,6 +136,7 @@ namespace Tests
             string email = NewPlayer();
             LogIn(email);
             Assert.Contains("textView_win_empty TextView \"Žiadne výhry\"", Run("tab 3", "wait"));
+            Assert.Contains("toast: Chyba webovej služby.", Offline("tab 0", "tab 3", "wait"));
             Receipt(email, "11111111111111111", 12);
             string screen = Run("tab 0", "tab 3", "wait");
             Assert.Contains("child 0", screen);
@@ -153,6 +166,7 @@ namespace Tests
             string screen = Run("tab 4", "wait");
             Assert.Contains("JackpotActual TextView \"9000.00 €\"", screen);
             Assert.Contains("JackpotPrevious TextView \"7000.50 €\"", screen);
+            Assert.Contains("toast: Chyba webovej služby.", Offline("tab 0", "tab 4", "wait"));
         }
 
         [Fact]
@@ -163,6 +177,9 @@ namespace Tests
             LogIn(email);
             Assert.Contains("toast: Kód tiketu má 13 znakov.", Run("tab 1", "tap btnCheckDoklad"));
             Assert.Contains("čaká na žrebovanie " + DateTime.Today.AddDays(4).ToString("dd.MM.yyyy"), Run("type editDoklad " + id, "tap btnCheckDoklad", "wait"));
+            // The tab left before the answer: the answer shows nowhere.
+            Slow("dialog positive", "type editDoklad " + id, "tap btnCheckDoklad", "tab 2");
+            Assert.DoesNotContain("dialog:", Run("wait"));
         }
     }
 }

@@ -30,6 +30,7 @@ public class Activity : Context
     ActionBar actionBar;
     public Intent Intent { get; set; }
     public View CurrentFocus => Focus;
+    public bool IsFinishing => Finished;
     public ActionBar ActionBar => actionBar ??= new ActionBar();
     public MenuInflater MenuInflater => new MenuInflater();
     public LayoutInflater LayoutInflater => new LayoutInflater(this);
