@@ -79,14 +79,15 @@ namespace LanvaNo {
                 connection = new SqliteConnection("Data Source=" + dpPath);
                 connection.Open();
             }
+            // Closes the shared static connection, also when the read throws, so each later call
+            // opens a new one.
+            using (connection)
             using (var c = connection.CreateCommand()) {
                 c.CommandText = "SELECT [DKP] from [Items]";
                 using (var r = c.ExecuteReader())
                     while (r.Read())
                         result.Add(r["DKP"].ToString());
             }
-            // Closes the shared static connection, so each later call opens a new one.
-            connection.Close();
             return result;
         }
         public static void InsertDKP(string dkp) {
@@ -97,12 +98,12 @@ namespace LanvaNo {
                     System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal),"nbl.db3");
                 connection = new SqliteConnection("Data Source=" + dpPath);
                 connection.Open();
+                using (connection)
                 using (var c = connection.CreateCommand()) {
                     c.CommandText = "INSERT INTO [Items] ([DKP]) VALUES (@dkp);";
                     c.Parameters.AddWithValue("@dkp", dkp);
                     c.ExecuteNonQuery();
                 }
-                connection.Close();
             }
         }
     }
