@@ -48,7 +48,7 @@ namespace LanvaNo {
                 if (this.Activity == null)
                     return;
 
-                if (value && ((Activity)this.Activity).CurrentFocus != null) {
+                if (value && this.Activity.CurrentFocus != null) {
                     this.HideKeyboard();
                 }
             }
@@ -63,9 +63,9 @@ namespace LanvaNo {
         protected void HideKeyboard() {
             // Assumes the fragment is attached; callers reach here only after the Activity null
             // check.
-            if (((Activity)this.Activity).CurrentFocus != null) {
-                InputMethodManager inputManager = (InputMethodManager) ((Context)this.Activity).GetSystemService(Context.InputMethodService);
-                inputManager.HideSoftInputFromWindow(((Activity)this.Activity).CurrentFocus.WindowToken, HideSoftInputFlags.None);
+            if (this.Activity.CurrentFocus != null) {
+                InputMethodManager inputManager = (InputMethodManager)this.Activity.GetSystemService(Context.InputMethodService);
+                inputManager.HideSoftInputFromWindow(this.Activity.CurrentFocus.WindowToken, HideSoftInputFlags.None);
             }
         }
     }

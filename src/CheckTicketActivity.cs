@@ -63,7 +63,7 @@ namespace LanvaNo {
             try {
                 // Reading Result throws when the call failed or was cancelled, and a null Result
                 // throws here too; either case ends in the failure toast.
-                string temp = e.Result.isSuccess.ToString(); // Test na existenciu výsledku
+                e.Result.isSuccess.ToString(); // Test na existenciu výsledku
             }
             catch {
                 Toast.MakeText(this, this.Resources.GetString(Resource.String.ChechTicketFailed), ToastLength.Long).Show();

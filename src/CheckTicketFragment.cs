@@ -66,7 +66,7 @@ namespace LanvaNo {
                 return;
 
             try {
-                string temp = e.Result.isSuccess.ToString(); // Test na existenciu výsledku
+                e.Result.isSuccess.ToString(); // Test na existenciu výsledku
             }
             catch {
                 Toast.MakeText(this.Activity, base.Resources.GetString(Resource.String.ChechTicketFailed), ToastLength.Long).Show();

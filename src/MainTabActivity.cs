@@ -60,7 +60,7 @@ namespace LanvaNo
             int width = -1;
             try
             {
-                width = (int)((float)WindowManager.DefaultDisplay.Width) / tabCount;
+                width = WindowManager.DefaultDisplay.Width / tabCount;
             }
             catch
             {

@@ -203,14 +203,14 @@ namespace LanvaNo
 			
 			if(string.IsNullOrEmpty (edtDKP.Text))
 			{
-				Toast.MakeText(Activity as Context, Resource.String.empty_dkp_error, ToastLength.Long).Show();
+				Toast.MakeText(Activity, Resource.String.empty_dkp_error, ToastLength.Long).Show();
 				edtDKP.Focus(true);
 				return;
 			}
 			
 			if(string.IsNullOrEmpty (edtDate.Text) || !DateTime.TryParseExact (edtDate.Text, "d.M.yyyy", CultureInfo.InvariantCulture, DateTimeStyles.None, out _))
 			{
-				Toast.MakeText(Activity as Context, Resource.String.empty_date_error, ToastLength.Long).Show();
+				Toast.MakeText(Activity, Resource.String.empty_date_error, ToastLength.Long).Show();
 				edtDate.Focus(true);
 				return;
 			}
@@ -218,7 +218,7 @@ namespace LanvaNo
 			// The time must parse as "H:m" with an hour of 0-23 and a minute of 0-59.
 			if(!TextToTime (edtTime.Text, ref time_hour, ref time_min))
 			{
-				Toast.MakeText(Activity as Context, Resource.String.empty_time_error, ToastLength.Long).Show();
+				Toast.MakeText(Activity, Resource.String.empty_time_error, ToastLength.Long).Show();
 				edtTime.Focus(true);
 				return;
 			}
@@ -229,7 +229,7 @@ namespace LanvaNo
 			   !decimal.TryParse (_portion, NumberStyles.AllowDecimalPoint, System.Globalization.CultureInfo.InvariantCulture, out dOdds)
 			   || (_portion.Contains(dot) && _portion.Substring(_portion.IndexOf(dot) + 1).Length > 2 ))
 			{
-				Toast.MakeText(Activity as Context, Resource.String.empty_odds_error, ToastLength.Long).Show();
+				Toast.MakeText(Activity, Resource.String.empty_odds_error, ToastLength.Long).Show();
 				edtOdds.Focus(true);
 				return;
 			}
@@ -262,11 +262,11 @@ namespace LanvaNo
 			}
 			catch
 			{
-				Toast.MakeText(Activity as Context, Resources.GetString(Resource.String.web_services_error), ToastLength.Long).Show();
+				Toast.MakeText(Activity, Resources.GetString(Resource.String.web_services_error), ToastLength.Long).Show();
 				return;
 			}
 			
-			AlertDialog.Builder dialog = new AlertDialog.Builder(Activity as Context);
+			AlertDialog.Builder dialog = new AlertDialog.Builder(Activity);
 			dialog.SetTitle(Resource.String.ticket_register_completed);
 			dialog.SetMessage(e.Result.Message);
 			dialog.SetCancelable (false);

@@ -159,7 +159,7 @@ namespace LanvaNo
 			}
 			catch
 			{
-				Toast.MakeText(Activity as Context, Resources.GetString(Resource.String.web_services_error), ToastLength.Long).Show();
+				Toast.MakeText(Activity, Resources.GetString(Resource.String.web_services_error), ToastLength.Long).Show();
 				return;
 			}
 			numOfData = e.Result.Count;
@@ -194,17 +194,17 @@ namespace LanvaNo
 					}
 					catch
 					{
-						Toast.MakeText(Activity as Context, Resources.GetString(Resource.String.web_services_error), ToastLength.Long).Show();
+						Toast.MakeText(Activity, Resources.GetString(Resource.String.web_services_error), ToastLength.Long).Show();
 						return;
 					}
-					Toast.MakeText(Activity as Context, e.Result.Message, ToastLength.Long).Show();
+					Toast.MakeText(Activity, e.Result.Message, ToastLength.Long).Show();
 				};
 				ShowProgress = true;
 				service.TPS_DL_PoslatPotvrdzovaciMailPreStavkuAsync(Storage.UserName, Storage.UserPassword, ticket.IDStavky, Util.Version);
 			}
 			else if(resId == Resource.Id.bt_Cancel)
 			{
-				AlertDialog.Builder dialog = new AlertDialog.Builder(Activity as Context);
+				AlertDialog.Builder dialog = new AlertDialog.Builder(Activity);
 				dialog.SetTitle(Resource.String.storno_header);
 				dialog.SetMessage(Resource.String.storno_text);
 				dialog.SetCancelable (true);
@@ -222,14 +222,14 @@ namespace LanvaNo
 						}
 						catch
 						{
-							Toast.MakeText(Activity as Context, Resources.GetString(Resource.String.web_services_error), ToastLength.Long).Show();
+							Toast.MakeText(Activity, Resources.GetString(Resource.String.web_services_error), ToastLength.Long).Show();
 							return;
 						}
 						// After a cancellation the list is rebuilt from page one so the ticket's
 						// new state appears; a view that is gone is rebuilt when it comes back.
 						if(View != null)
 							ReloadData(View);
-						Toast.MakeText(Activity as Context, e.Result.Message, ToastLength.Long).Show();
+						Toast.MakeText(Activity, e.Result.Message, ToastLength.Long).Show();
 					};
 					service.TPS_DL_StornoAsync(Storage.UserName, Storage.UserPassword, ticket.IDStavky, Util.Version);
 				});

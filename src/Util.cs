@@ -50,7 +50,7 @@ namespace LanvaNo
 
             try
             {
-                MailAddress addr = new MailAddress (email);
+                new MailAddress (email);
                 return true;
             }
             catch
