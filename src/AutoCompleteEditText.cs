@@ -35,7 +35,7 @@ namespace LanvaNo
             SetBgr(Resource.Drawable.edit_layer);
         }
 
-        public bool ErrorState { set { SetBgr(value ? Resource.Drawable.clr_tytty : Resource.Drawable.edit_layer); } }
+        public bool ErrorState { set { SetBgr(value ? Resource.Drawable.edit_layer_err : Resource.Drawable.edit_layer); } }
 
         public void Focus(bool bError)
         {

@@ -31,14 +31,14 @@ namespace LanvaNo {
         public static SqliteConnection connection;
         public static List<string> GetData() {
             List<string> result = new List<string>();
-            string dpPath = Path.Combine(
+            string dbPath = Path.Combine(
                 System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal),"nbl.db3");
             // Check whether DB file exists
-            if (!File.Exists(dpPath)) {
+            if (!File.Exists(dbPath)) {
                 // The file is created only on first run, and its absence is the sole sign that the
                 // table and initial download are still needed.
-                SqliteConnection.CreateFile(dpPath);
-                connection = new SqliteConnection("Data Source=" + dpPath);
+                SqliteConnection.CreateFile(dbPath);
+                connection = new SqliteConnection("Data Source=" + dbPath);
                 connection.Open();
                 // Create the table
                 List<string> commands = new List<string>();
@@ -51,7 +51,7 @@ namespace LanvaNo {
                 service.TPS_DL_HistorickyZoznamTicketov2Completed += (object sender, TPS_DL_HistorickyZoznamTicketov2CompletedEventArgs args) => {
                     // A failed download removes the file again, so the next call starts over.
                     if (args.Error != null) {
-                        File.Delete(dpPath);
+                        File.Delete(dbPath);
                         return;
                     }
                     foreach (DokladInfoAdvanced d in args.Result.TicketList)
@@ -76,7 +76,7 @@ namespace LanvaNo {
                     }
                 }
             } else {
-                connection = new SqliteConnection("Data Source=" + dpPath);
+                connection = new SqliteConnection("Data Source=" + dbPath);
                 connection.Open();
             }
             // Closes the shared static connection, also when the read throws, so each later call
@@ -94,9 +94,9 @@ namespace LanvaNo {
             // Duplicates are filtered in code by reading every stored value, since the table
             // itself accepts repeats.
             if (!GetData().Contains(dkp)) {
-                string dpPath = Path.Combine(
+                string dbPath = Path.Combine(
                     System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal),"nbl.db3");
-                connection = new SqliteConnection("Data Source=" + dpPath);
+                connection = new SqliteConnection("Data Source=" + dbPath);
                 connection.Open();
                 using (connection)
                 using (var c = connection.CreateCommand()) {

@@ -33,19 +33,19 @@ namespace LanvaNo
             
             int tabWidth = GetTabWidth(4);
 
-            tabManager.AddTab(tabHost.NewTabSpec("simple")
+            tabManager.AddTab(tabHost.NewTabSpec("register")
                               .SetIndicator(GetTabView(Resource.Drawable.tab_ticket_register, tabWidth)),
                               Java.Lang.Class.FromType(typeof(RegisterTicketFragment)), null);
 
-            tabManager.AddTab(tabHost.NewTabSpec("contacts")
+            tabManager.AddTab(tabHost.NewTabSpec("check")
                               .SetIndicator(GetTabView(Resource.Drawable.tab_ticket_checking, tabWidth)),
                               Java.Lang.Class.FromType(typeof(CheckTicketFragment)), null);
 
-            tabManager.AddTab(tabHost.NewTabSpec("ds")   
+            tabManager.AddTab(tabHost.NewTabSpec("history")   
                               .SetIndicator(GetTabView(Resource.Drawable.tab_ticket_list, tabWidth)),
                               Java.Lang.Class.FromType(typeof(TicketHistoryFragment)), null);
 
-            tabManager.AddTab(tabHost.NewTabSpec("dsd")
+            tabManager.AddTab(tabHost.NewTabSpec("win")
                               .SetIndicator(GetTabView(Resource.Drawable.tab_ticket_winning, tabWidth)),
                               Java.Lang.Class.FromType(typeof(TicketWinningFragment)), null);
 

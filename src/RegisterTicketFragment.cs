@@ -199,7 +199,7 @@ namespace LanvaNo
 			
 			// A comma is accepted as the decimal separator by normalising it to a dot before the
 			// invariant-culture parse.
-			string _portion = edtOdds.Text.Replace(",", dot);
+			string oddsText = edtOdds.Text.Replace(",", dot);
 			
 			if(string.IsNullOrEmpty (edtDKP.Text))
 			{
@@ -225,9 +225,9 @@ namespace LanvaNo
 			
 			// Odds must be a non-negative decimal with at most two fractional digits, e.g. "2,5"
 			// and "12.34" pass and "1.234" fails.
-			if( string.IsNullOrEmpty(_portion) ||
-			   !decimal.TryParse (_portion, NumberStyles.AllowDecimalPoint, System.Globalization.CultureInfo.InvariantCulture, out dOdds)
-			   || (_portion.Contains(dot) && _portion.Substring(_portion.IndexOf(dot) + 1).Length > 2 ))
+			if( string.IsNullOrEmpty(oddsText) ||
+			   !decimal.TryParse (oddsText, NumberStyles.AllowDecimalPoint, System.Globalization.CultureInfo.InvariantCulture, out dOdds)
+			   || (oddsText.Contains(dot) && oddsText.Substring(oddsText.IndexOf(dot) + 1).Length > 2 ))
 			{
 				Toast.MakeText(Activity, Resource.String.empty_odds_error, ToastLength.Long).Show();
 				edtOdds.Focus(true);
@@ -238,13 +238,13 @@ namespace LanvaNo
 			
 			
 			// The date was checked above, so it is read as typed.
-			DateTime _answderD = TextToDate(edtDate.Text);
-			_answderD = new DateTime(_answderD.Year, _answderD.Month, _answderD.Day, time_hour, time_min, 0);
+			DateTime purchaseTime = TextToDate(edtDate.Text);
+			purchaseTime = new DateTime(purchaseTime.Year, purchaseTime.Month, purchaseTime.Day, time_hour, time_min, 0);
 			
 			
 			MobilServiceWcf service = new MobilServiceWcf ();
 			service.TPS_DL_RegistrujDoklad2Completed += OnTicketRegistered;
-			service.TPS_DL_RegistrujDoklad2Async(Storage.UserName, Storage.UserPassword, edtDKP.Text, _answderD, true, dOdds, true);
+			service.TPS_DL_RegistrujDoklad2Async(Storage.UserName, Storage.UserPassword, edtDKP.Text, purchaseTime, true, dOdds, true);
 		}
 		
 		void OnTicketRegistered (object sender, TPS_DL_RegistrujDoklad2CompletedEventArgs e)

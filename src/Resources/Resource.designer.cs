@@ -17,7 +17,7 @@ namespace LanvaNo
 		}
 		public partial class Drawable
 		{
-			public const int clr_tytty = 0x7f020000;
+			public const int edit_layer_err = 0x7f020000;
 			public const int edit_bgr = 0x7f020001;
 			public const int edit_bgr_err = 0x7f020002;
 			public const int edit_layer = 0x7f020003;

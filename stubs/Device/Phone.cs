@@ -130,7 +130,7 @@ public class Phone : MarshalByRefObject, IDisposable
         var id = Host.IdName(v.Id);
         var line = v is CheckBox c ? (c.Checked ? " [x]" : " [ ]") : "";
         if (v is TextView tv) line += tv.Text != "" ? " " + Q(tv.Text) : v is EditText && tv.Hint != null ? " [" + tv.Hint + "]" : "";
-        if (v is EditText && v.Bg?.Name is { } bg && (bg.Contains("err") || bg == "clr_tytty")) line += " (error)";
+        if (v is EditText && v.Bg?.Name is { } bg && bg.Contains("err")) line += " (error)";
         if (v is WebView wv && wv.Url != null) line += " webview: " + wv.Url;
         if (id != null || line != "") sb.AppendLine(new string(' ', 2 * depth++) + (id != null ? id + " " : "") + v.GetType().Name + line);
         var pad = new string(' ', 2 * depth);
