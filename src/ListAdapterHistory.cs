@@ -119,7 +119,6 @@ namespace LanvaNo {
                 convertView.FindViewById<TextView>(Resource.Id.editDeadline2Title).Text = this._context.Resources.GetString(Resource.String.lblSecondChance);
             }
 
-            convertView.FindViewById<TextView>(Resource.Id.editDeadline).Text = ticket.DZrebovania.HasValue? ticket.DZrebovania.Value.ToString("dd.MM.yyyy") : string.Empty;
             convertView.FindViewById<TextView>(Resource.Id.textviewDateRegistration).Text = string.Format("{0} {1}", this._context.Resources.GetString(Resource.String.lblCouponRecipe), ticket.DRegistracie.ToString("dd.MM.yyyy o H:mm:ss"));
 
             // A draw is live through the whole of its day, comparing dates only. No date counts as

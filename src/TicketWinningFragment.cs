@@ -154,7 +154,7 @@ namespace LanvaNo
                 if (Activity == null)
                     return;
                 var intent = new Intent(Activity, typeof(PayWinActivity));
-                intent.PutExtra("TicketId", ticket.IDStavky);
+                intent.PutExtra(PayWinActivity.EXTRA_TICKET_ID, ticket.IDStavky);
                 StartActivity(intent);
             }
             if (resourceId == Resource.Id.buttonWinDispatch)
